@@ -33,7 +33,7 @@ public class ApplySettings : MonoBehaviour {
 	}
 	
 	public void PrintToStatsFile () {
-		PlayerDictionary.PrintEvent(" -RenderTEX "+RenderTex.enabled);
+		PlayerDictionary.PrintEvent(" -RenderTEX "+RenderTexture.enabled);
 		PlayerDictionary.PrintEvent(" -pixelLights "+Light.pixelLightCount);
 		PlayerDictionary.PrintEvent(" -textureLimit "+Texture.masterTextureLimit);
 	}

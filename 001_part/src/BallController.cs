@@ -26,7 +26,7 @@ using System;
  *    is done from this script.
  *  - Roll FX. The particle systems are controlled from here.
  */
-public class BallController : MonoBehaviour
+public partial class BallController : MonoBehaviour
 {
 	private const string verticalAxis = "Vertical";
 	private const string horizontalAxis = "Horizontal";

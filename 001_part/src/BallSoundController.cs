@@ -142,7 +142,7 @@ public class BallSoundController : MonoBehaviour{
 			OneShotSelector(bump.speed, softHitMinSpeed, kSoftHit1, kSoftHit2, kSoftHit3,
 					   softHit1Threshold, softHit1Fade, softHit2Threshold, softHit2Fade);
 		}
-		else if (bump.state == BallState.NotSticky) {
+		else if (bump.state == BallState.Hard) {
 			OneShotSelector(bump.speed, hardHitMinSpeed, kHardHit1, kHardHit2, kHardHit3,
 					   hardHit1Threshold, hardHit1Fade, hardHit2Threshold, hardHit2Fade);
 		}
@@ -198,7 +198,7 @@ public class BallSoundController : MonoBehaviour{
 			m_TargetVolumes[kSoftSteady] = 1 - f;
 			m_TargetVolumes[kSoftRoll] = f;
 		}
-		else if (state == BallState.NotSticky) {
+		else if (state == BallState.Hard) {
 			SoundSelector (angSpeed, hardRollMinSpeed, kHardRoll1, kHardRoll2, kHardRoll3,
 						   hardRoll1Threshold, hardRoll1Fade, hardRoll2Threshold, hardRoll2Fade);
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public abstract class WindArea : AreaAction {
+public class WindArea : AreaAction {
 
 	// x,y,z direction of wind
 	public Vector3 m_Force;

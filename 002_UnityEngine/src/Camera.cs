@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine
 {
     // Creates and renders from a viewpoint
-    public class Camera :  Behaviour {
+    public partial class Camera :  Behaviour {
         /// <summary>
         /// These clear flags are private and no member shown reads them, so their values only
         /// matter to code inside this class.
@@ -16,44 +16,44 @@ namespace UnityEngine
         /// Every extern takes the camera as an explicit first argument, so the native side must
         /// resolve which camera a call acts on from that reference.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetFov(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetFov(Camera selfReference, float value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetNear(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetNear(Camera selfReference, float value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetOrthoSize(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetOrthoSize(Camera selfReference, float value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetDepth(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetDepth(Camera selfReference, float value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetAspect(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern int Internal_GetCullingMask(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetCullingMask(Camera selfReference, int value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Color Internal_GetBackgroundColor(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetBackgroundColor(Camera selfReference, Color value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Rect Internal_GetNormalizedViewportRect(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetNormalizedViewportRect(Camera selfReference, Rect value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern bool Internal_IsOrthoGraphic(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetIsOrthoGraphic(Camera selfReference, bool value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Matrix4x4 Internal_GetWorldToCameraMatrix(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetWorldToCameraMatrix(Camera selfReference, Matrix4x4 value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Matrix4x4 Internal_GetCameraToWorldMatrix(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Matrix4x4 Internal_GetProjectionMatrix(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetProjectionMatrix(Camera selfReference, Matrix4x4 value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_ResetWorldToCameraMatrix(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_ResetProjectionMatrix(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Vector3 Internal_GetVelocity(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Vector3 Internal_WorldToScreenPoint(Camera selfReference, Vector3 p);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Vector3 Internal_WorldToViewportPoint(Camera selfReference, Vector3 p);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Vector3 Internal_ViewportToWorldPoint(Camera selfReference, Vector3 p);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Vector3 Internal_ScreenToWorldPoint(Camera selfReference, Vector3 p);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Vector3 Internal_ScreenToViewportPoint(Camera selfReference, Vector3 p);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Vector3 Internal_ViewportToScreenPoint(Camera selfReference, Vector3 p);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Ray Internal_ViewportPointToRay(Camera selfReference, Vector3 p);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetScreenWidth(Camera selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetScreenHeight(Camera selfReference);
+        private static partial float Internal_GetFov(Camera selfReference);
+        private static partial void Internal_SetFov(Camera selfReference, float value);
+        private static partial float Internal_GetNear(Camera selfReference);
+        private static partial void Internal_SetNear(Camera selfReference, float value);
+        private static partial float Internal_GetOrthoSize(Camera selfReference);
+        private static partial void Internal_SetOrthoSize(Camera selfReference, float value);
+        private static partial float Internal_GetDepth(Camera selfReference);
+        private static partial void Internal_SetDepth(Camera selfReference, float value);
+        private static partial float Internal_GetAspect(Camera selfReference);
+        private static partial int Internal_GetCullingMask(Camera selfReference);
+        private static partial void Internal_SetCullingMask(Camera selfReference, int value);
+        private static partial Color Internal_GetBackgroundColor(Camera selfReference);
+        private static partial void Internal_SetBackgroundColor(Camera selfReference, Color value);
+        private static partial Rect Internal_GetNormalizedViewportRect(Camera selfReference);
+        private static partial void Internal_SetNormalizedViewportRect(Camera selfReference, Rect value);
+        private static partial bool Internal_IsOrthoGraphic(Camera selfReference);
+        private static partial void Internal_SetIsOrthoGraphic(Camera selfReference, bool value);
+        private static partial Matrix4x4 Internal_GetWorldToCameraMatrix(Camera selfReference);
+        private static partial void Internal_SetWorldToCameraMatrix(Camera selfReference, Matrix4x4 value);
+        private static partial Matrix4x4 Internal_GetCameraToWorldMatrix(Camera selfReference);
+        private static partial Matrix4x4 Internal_GetProjectionMatrix(Camera selfReference);
+        private static partial void Internal_SetProjectionMatrix(Camera selfReference, Matrix4x4 value);
+        private static partial void Internal_ResetWorldToCameraMatrix(Camera selfReference);
+        private static partial void Internal_ResetProjectionMatrix(Camera selfReference);
+        private static partial Vector3 Internal_GetVelocity(Camera selfReference);
+        private static partial Vector3 Internal_WorldToScreenPoint(Camera selfReference, Vector3 p);
+        private static partial Vector3 Internal_WorldToViewportPoint(Camera selfReference, Vector3 p);
+        private static partial Vector3 Internal_ViewportToWorldPoint(Camera selfReference, Vector3 p);
+        private static partial Vector3 Internal_ScreenToWorldPoint(Camera selfReference, Vector3 p);
+        private static partial Vector3 Internal_ScreenToViewportPoint(Camera selfReference, Vector3 p);
+        private static partial Vector3 Internal_ViewportToScreenPoint(Camera selfReference, Vector3 p);
+        private static partial Ray Internal_ViewportPointToRay(Camera selfReference, Vector3 p);
+        private static partial float Internal_GetScreenWidth(Camera selfReference);
+        private static partial float Internal_GetScreenHeight(Camera selfReference);
         /// <summary>
         /// Static and takes no camera, unlike every other camera call here.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Camera Internal_GetCurrent();
+        private static partial Camera Internal_GetCurrent();
 
         // Resets the camera transformation matrix to the inverse cameras world matrix
         public void ResetWorldToCameraMatrix()
@@ -131,7 +131,7 @@ namespace UnityEngine
             // the class. Order has no effect in C#.
             return Internal_ScreenPointToRay(this, p);
         }
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Ray Internal_ScreenPointToRay(Camera selfReference, Vector3 p);
+        private static partial Ray Internal_ScreenPointToRay(Camera selfReference, Vector3 p);
 
         // Camera's field of view
         public float fov

@@ -6,10 +6,10 @@ namespace UnityEngine
     /// <summary>
     /// Frame state is per instance, unlike the static settings inherited from Texture.
     /// </summary>
-    public class FileTexture : Texture {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern int Internal_GetFrameCount(FileTexture selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern int Internal_GetFrame(FileTexture selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetFrame(FileTexture selfReference, int value);
+    public partial class FileTexture : Texture {
+        private static partial int Internal_GetFrameCount(FileTexture selfReference);
+        private static partial int Internal_GetFrame(FileTexture selfReference);
+        private static partial void Internal_SetFrame(FileTexture selfReference, int value);
         
         // Get amount of movie frames
         public int frameCount

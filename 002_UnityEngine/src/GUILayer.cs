@@ -7,10 +7,10 @@ namespace UnityEngine
     /// Every call here finds the box by a string name; an unknown name is handled by the engine,
     /// not here.
     /// </summary>
-    public class GUILayer : Behaviour {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern TextureBox Internal_GetTexture(GUILayer selfReference, string name);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetPosition(GUILayer selfReference, string name, Rect r);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Rect Internal_GetPosition(GUILayer selfReference, string name);
+    public partial class GUILayer : Behaviour {
+        private static partial TextureBox Internal_GetTexture(GUILayer selfReference, string name);
+        private static partial void Internal_SetPosition(GUILayer selfReference, string name, Rect r);
+        private static partial Rect Internal_GetPosition(GUILayer selfReference, string name);
         
         // Get a named texturebox
         public TextureBox GetTexture(string name)

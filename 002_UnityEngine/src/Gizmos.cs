@@ -5,12 +5,12 @@ namespace UnityEngine
     /// <summary>
     /// All static: the color is shared state that applies to every draw call made after it is set.
     /// </summary>
-    public class Gizmos {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Color Internal_GetColor();
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetColor(Color value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_DrawSphere(Vector3 center, float radius);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_DrawWireSphere(Vector3 center, float radius);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_DrawLine(Vector3 from, Vector3 to);
+    public partial class Gizmos {
+        private static partial Color Internal_GetColor();
+        private static partial void Internal_SetColor(Color value);
+        private static partial void Internal_DrawSphere(Vector3 center, float radius);
+        private static partial void Internal_DrawWireSphere(Vector3 center, float radius);
+        private static partial void Internal_DrawLine(Vector3 from, Vector3 to);
 
         // *undocumented*
         public static void DrawSphere(Vector3 center, float radius)

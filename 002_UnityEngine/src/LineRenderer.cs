@@ -6,11 +6,11 @@ namespace UnityEngine
     /// Lines are addressed by the int handle that AddLine returns. This class keeps no table of
     /// handles, so the caller must hold on to them.
     /// </summary>
-    public class LineRenderer : GOComponent {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern int Internal_AddLine(LineRenderer selfReference, Color c1, Color c2);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_RemoveLine(LineRenderer selfReference, int handle);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_AddPosition(LineRenderer selfReference, int handle, Vector3 position);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetWidth(LineRenderer selfReference, int handle, float start, float end);
+    public partial class LineRenderer : GOComponent {
+        private static partial int Internal_AddLine(LineRenderer selfReference, Color c1, Color c2);
+        private static partial void Internal_RemoveLine(LineRenderer selfReference, int handle);
+        private static partial void Internal_AddPosition(LineRenderer selfReference, int handle, Vector3 position);
+        private static partial void Internal_SetWidth(LineRenderer selfReference, int handle, float start, float end);
 
         // *undocumented*
         public int AddLine(Color c1, Color c2)

@@ -8,27 +8,27 @@ namespace UnityEngine
     /// Named properties are matched by the engine; a name the shader lacks is not checked on this
     /// side.
     /// </summary>
-    public class Material : Object {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetColor(Material selfReference, string name, Color color);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetTexture(Material selfReference, string name, Texture tex);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetMatrix(Material selfReference, string name, Matrix4x4 mat);
+    public partial class Material : Object {
+        private static partial void Internal_SetColor(Material selfReference, string name, Color color);
+        private static partial void Internal_SetTexture(Material selfReference, string name, Texture tex);
+        private static partial void Internal_SetMatrix(Material selfReference, string name, Matrix4x4 mat);
         /// <summary>
         /// The target material is passed first, so lhs and rhs are read while this material
         /// receives the result.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_Lerp(Material selfReference, Material lhs, Material rhs, float t);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Shader Internal_GetShader(Material selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetShader(Material selfReference, Shader value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern int Internal_GetPassCount(Material selfReference);
+        private static partial void Internal_Lerp(Material selfReference, Material lhs, Material rhs, float t);
+        private static partial Shader Internal_GetShader(Material selfReference);
+        private static partial void Internal_SetShader(Material selfReference, Shader value);
+        private static partial int Internal_GetPassCount(Material selfReference);
         /// <summary>
         /// No check against passCount is made here before the pass index goes to the engine.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetPass(Material selfReference, int pass);
+        private static partial void Internal_SetPass(Material selfReference, int pass);
         /// <summary>
         /// Static factory: the shader is given as a string and the returned Material may come back
         /// null, which is not checked here.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Material Internal_Create(string shader);
+        private static partial Material Internal_Create(string shader);
         // Set a named color property in the material.
         public void SetColor(string name, Color color)
         {

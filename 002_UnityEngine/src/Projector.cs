@@ -7,21 +7,21 @@ namespace UnityEngine
     /// Many calls, each a separate native round trip with no batching, so related settings are
     /// written one at a time.
     /// </summary>
-    public class Projector : Behaviour {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetSpotAngle(Projector selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetSpotAngle(Projector selfReference, float value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetNear(Projector selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetNear(Projector selfReference, float value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern float Internal_GetFar(Projector selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetFar(Projector selfReference, float value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Color Internal_GetColor(Projector selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetColor(Projector selfReference, Color value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern bool Internal_GetOrtho(Projector selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetOrtho(Projector selfReference, bool value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Light Internal_GetLight(Projector selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetLight(Projector selfReference, Light value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Material Internal_GetMaterial(Projector selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetMaterial(Projector selfReference, Material value);
+    public partial class Projector : Behaviour {
+        private static partial float Internal_GetSpotAngle(Projector selfReference);
+        private static partial void Internal_SetSpotAngle(Projector selfReference, float value);
+        private static partial float Internal_GetNear(Projector selfReference);
+        private static partial void Internal_SetNear(Projector selfReference, float value);
+        private static partial float Internal_GetFar(Projector selfReference);
+        private static partial void Internal_SetFar(Projector selfReference, float value);
+        private static partial Color Internal_GetColor(Projector selfReference);
+        private static partial void Internal_SetColor(Projector selfReference, Color value);
+        private static partial bool Internal_GetOrtho(Projector selfReference);
+        private static partial void Internal_SetOrtho(Projector selfReference, bool value);
+        private static partial Light Internal_GetLight(Projector selfReference);
+        private static partial void Internal_SetLight(Projector selfReference, Light value);
+        private static partial Material Internal_GetMaterial(Projector selfReference);
+        private static partial void Internal_SetMaterial(Projector selfReference, Material value);
         
         
         // Projection angle when fov mode is active

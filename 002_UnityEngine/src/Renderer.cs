@@ -5,9 +5,9 @@ namespace UnityEngine
     /// <summary>
     /// Only the first material is exposed through this property.
     /// </summary>
-    public class Renderer : GOComponent {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Material Internal_GetMaterial(Renderer selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetMaterial(Renderer selfReference, Material value);
+    public partial class Renderer : GOComponent {
+        private static partial Material Internal_GetMaterial(Renderer selfReference);
+        private static partial void Internal_SetMaterial(Renderer selfReference, Material value);
 
         // Returns the first material assigned to the renderer. Changing material changes the material of the object belonging to the renderer i.e the object that latest frame was closest to the camera.
         public Material material {

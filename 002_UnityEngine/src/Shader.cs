@@ -7,14 +7,14 @@ namespace UnityEngine
     /// All members are static, so these calls act on engine-wide shader state, not on one Shader
     /// object.
     /// </summary>
-    public class Shader : Object {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_ClearAll();
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern int Internal_GetTextureUnitCount();
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetTextureUnitCount(int value);
+    public partial class Shader : Object {
+        private static partial void Internal_ClearAll();
+        private static partial int Internal_GetTextureUnitCount();
+        private static partial void Internal_SetTextureUnitCount(int value);
         /// <summary>
         /// Unlike Material.SetColor, this takes no property name and no target object.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetColor(Color color);
+        private static partial void Internal_SetColor(Color color);
 
         // Clear all shader registrations
         public static void ClearAll()

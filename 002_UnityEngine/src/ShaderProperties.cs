@@ -5,10 +5,10 @@ namespace UnityEngine
     /// <summary>
     /// Static only, with no target object, so these set values that are not tied to one material.
     /// </summary>
-    public class ShaderProperties {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetFloat(string name, float f);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetColor(string name, Color color);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetTexture(string name, Texture tex);
+    public partial class ShaderProperties {
+        private static partial void Internal_SetFloat(string name, float f);
+        private static partial void Internal_SetColor(string name, Color color);
+        private static partial void Internal_SetTexture(string name, Texture tex);
 
         public static void SetFloat(string name, float f)
         {

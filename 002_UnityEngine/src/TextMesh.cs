@@ -5,9 +5,9 @@ namespace UnityEngine
     /// <summary>
     /// Text goes across as a string on every set, so frequent updates each cost a native call.
     /// </summary>
-    public class TextMesh : GOComponent {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern string Internal_GetText(TextMesh selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetText(TextMesh selfReference, string value);
+    public partial class TextMesh : GOComponent {
+        private static partial string Internal_GetText(TextMesh selfReference);
+        private static partial void Internal_SetText(TextMesh selfReference, string value);
 
         // The text that is displayed
         public string text {

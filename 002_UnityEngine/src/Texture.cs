@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    public class Texture : Object {
+    public partial class Texture : Object {
         /// <summary>
         /// Named values for the aniso property; the setter takes any int, so staying within these
         /// is up to the caller.
@@ -12,14 +12,14 @@ namespace UnityEngine
         public const int EnableAniso = 1;
         public const int ForceEnableAniso = 2;
         
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern int Internal_GetMasterTextureLimit();
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetMasterTextureLimit(int value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern int Internal_GetAniso();
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetAniso(int value);
+        private static partial int Internal_GetMasterTextureLimit();
+        private static partial void Internal_SetMasterTextureLimit(int value);
+        private static partial int Internal_GetAniso();
+        private static partial void Internal_SetAniso(int value);
         /// <summary>
         /// The texture is picked by a name string, not by a Texture reference.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetSpherical(string texname);
+        private static partial void Internal_SetSpherical(string texname);
 
         public static void SetSpherical(string texname)
         {

@@ -7,10 +7,10 @@ namespace UnityEngine
     /// <summary>
     /// Setting the texture takes a Texture reference, while GUILayer finds boxes by name.
     /// </summary>
-    public class TextureBox : Object {
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern Color Internal_GetColor(TextureBox selfReference);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetColor(TextureBox selfReference, Color value);
-        [MethodImpl(MethodImplOptions.InternalCall)] static extern void Internal_SetTexture(TextureBox selfReference, Texture tex);
+    public partial class TextureBox : Object {
+        private static partial Color Internal_GetColor(TextureBox selfReference);
+        private static partial void Internal_SetColor(TextureBox selfReference, Color value);
+        private static partial void Internal_SetTexture(TextureBox selfReference, Texture tex);
         
         public void SetTexture(Texture tex)
         {

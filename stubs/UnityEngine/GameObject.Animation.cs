@@ -1,0 +1,25 @@
+// Stand-in for the engine: the animation calls made on a GameObject. They act on its AnimationComponent;
+// SampleAnimation only records the clip and time (state only).
+namespace UnityEngine
+{
+	public partial class GameObject
+	{
+		// Last SampleAnimation call.
+		internal Animation Internal_SampledAnimation;
+		internal float Internal_SampledTime;
+
+		public void PlayAnimation(Animation clip)
+		{
+			AnimationComponent a = GetComponent(typeof(AnimationComponent)) as AnimationComponent;
+			if (a != null) a.Play(clip);
+		}
+
+		public void SampleAnimation(Animation clip, float time) { Internal_SampledAnimation = clip; Internal_SampledTime = time; }
+
+		public void StopAnimation()
+		{
+			AnimationComponent a = GetComponent(typeof(AnimationComponent)) as AnimationComponent;
+			if (a != null) a.Stop();
+		}
+	}
+}
