@@ -1,0 +1,5 @@
+using UnityEngine;
+public static partial class Content
+{
+	public static void BuildLoader() { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+public static partial class Content
+{
+	public static void BuildMapScreen() { }
+	public static void BuildChapterSelection() { }
+}
