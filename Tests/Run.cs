@@ -4,11 +4,43 @@ using UnityEngine;
 
 public static class Run
 {
-	public static string Start()
+	public static string NewFolder()
 	{
-		string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "balltest-" + System.Guid.NewGuid().ToString("N"));
+		return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "balltest-" + System.Guid.NewGuid().ToString("N"));
+	}
+
+	// A fresh world with the loader scene, as a new run of the player on folder (a new one by default).
+	public static string Start(string folder = null)
+	{
+		folder = folder ?? NewFolder();
+		NewProcess();
 		Content.Start(folder);
 		return folder;
+	}
+
+	static System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> s_Initial;
+
+	// The game's statics as a new process has them (MapInfo builds its table once per process):
+	// taken on first use, before any test changed them, and put back each time.
+	public static void NewProcess()
+	{
+		if (s_Initial == null)
+		{
+			s_Initial = new System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object>();
+			System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			foreach (System.Type type in typeof(SequenceController).Assembly.GetTypes())
+				if (!type.ContainsGenericParameters)
+					foreach (System.Reflection.FieldInfo field in type.GetFields(all))
+						if (!field.IsLiteral && !field.IsInitOnly)
+							s_Initial[field] = Copy(field.GetValue(null));
+		}
+		foreach (var pair in s_Initial)
+			pair.Key.SetValue(null, Copy(pair.Value));
+	}
+
+	static object Copy(object value)
+	{
+		return value is System.Array ? ((System.Array)value).Clone() : value;
 	}
 
 	public static void Frames(int count, float seconds = 0.02f)

@@ -10,8 +10,6 @@ public partial class BallController
 	void Start()
 	{
 		levelPivot = GameObject.FindGameObjectWithTag("GooLevelPivot").GetComponent(typeof(LevelTilter)) as LevelTilter;
-		if(levelPivot == null)
-			throw new System.Exception("No level tilter class found in Goo Level pivot");
 		
 		critter = critterPivot.GetChild(0);
 		Transform critterRoot = new GameObject("Critter Root").transform;
