@@ -21,15 +21,22 @@ public partial class MapScreen
 		PrepareBackground(m_World);
 		VisualizeLevels();
 		
-		// Update reads highlighted for the arrow keys and return, so the first selectable level
-		// of this world starts highlighted.
+		// Update reads highlighted for the arrow keys and return, so a selectable level of this
+		// world starts highlighted: the one last played (m_DebugLastLevel in the editor), so the
+		// map comes back on it, else the first.
+		int last = Application.isEditor ? m_DebugLastLevel : state.currentLevel;
+		Level start = null;
 		foreach (Level level in m_Levels)
 		{
-			if (level != null && level.world == m_World && level.state == Level.State.selectable)
+			if (level != null && level.world == m_World && level.state == Level.State.selectable
+				&& (start == null || level.index == last))
 			{
-				SetHighlighted(level);
-				break;
+				start = level;
 			}
+		}
+		if (start != null)
+		{
+			SetHighlighted(start);
 		}
 		
 		// Reset leaves the map disabled until a world is shown.
