@@ -147,7 +147,8 @@ namespace UnityEngine
 
 		// Pushes the sphere out along n and takes its speed into the surface; an impact faster
 		// than 1 m/s gets bounce of it back; friction takes sliding speed in proportion to the
-		// speed taken (the harder the push, the more grip).
+		// speed taken (the harder the push, the more grip), and with grip the sphere rolls: it
+		// spins about n x slide at its speed over its radius.
 		static void Respond(Rigidbody rb, Collider ball, Collider c, Vector3 n, float depth)
 		{
 			rb.transform.position += n * depth;
@@ -161,6 +162,8 @@ namespace UnityEngine
 			float speed = slide.magnitude;
 			if (speed > 0 && friction > 0)
 				slide *= System.MathF.Max(0, speed - friction * -vn) / speed;
+			if (friction > 0)
+				rb.angularVelocity = Vector3.Cross(n, slide) / ((primitiveCollider)ball).GetPrimitive(0).radius;
 			rb.velocity = slide + (-vn > 1 ? n * (-vn * bounce) : Vector3.zero);
 		}
 

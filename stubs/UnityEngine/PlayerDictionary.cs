@@ -10,13 +10,15 @@ namespace UnityEngine
 	{
 		internal static string s_StatsPath, s_EventsPath;
 		static Dictionary<string, float> s_Values = new Dictionary<string, float>();
+		// A stat may be NaN or infinite (a frame rate over no time), as the engine writes it.
+		static JsonSerializerOptions s_Options = new JsonSerializerOptions { NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals };
 
 		internal static void Load(string folder)
 		{
 			s_StatsPath = Path.Combine(folder, "stats.json");
 			s_EventsPath = Path.Combine(folder, "events.log");
 			s_Values = File.Exists(s_StatsPath)
-				? JsonSerializer.Deserialize<Dictionary<string, float>>(File.ReadAllText(s_StatsPath))
+				? JsonSerializer.Deserialize<Dictionary<string, float>>(File.ReadAllText(s_StatsPath), s_Options)
 				: new Dictionary<string, float>();
 		}
 
@@ -32,7 +34,7 @@ namespace UnityEngine
 
 		public static void Write()
 		{
-			File.WriteAllText(s_StatsPath, JsonSerializer.Serialize(s_Values));
+			File.WriteAllText(s_StatsPath, JsonSerializer.Serialize(s_Values, s_Options));
 		}
 
 		public static void PrintEvent(string text)
