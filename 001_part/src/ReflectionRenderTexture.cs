@@ -113,6 +113,13 @@ public class ReflectionRenderTexture : MonoBehaviour
 		}
 		if (ShouldReflect())
 		{
+			// The mirror is this object's plane (its up axis through its position); the camera views
+			// the source camera's world reflected in it.
+			Vector3 normal = base.transform.TransformDirection(Vector3.up);
+			m_ReflectionPlane = new Vector4(normal.x, normal.y, normal.z, -Vector3.Dot(normal, base.transform.position));
+			Matrix4x4 reflection = Matrix4x4.zero;
+			CalculateReflectionMatrix(ref reflection, m_ReflectionPlane);
+			base.camera.worldToCameraMatrix = m_SourceCamera.worldToCameraMatrix * reflection;
 			if (m_UseObliqueClipping)
 			{
 				// Planes transform by the inverse-transpose of the point matrix. This moves the

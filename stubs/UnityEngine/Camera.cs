@@ -44,7 +44,8 @@ namespace UnityEngine
 		{
 			if (m_ProjectionSet)
 				return m_Projection;
-			float aspect = TargetWidth() / TargetHeight();
+			// The target's shape while this camera draws into it; the screen's otherwise.
+			float aspect = Internal_Current == this ? TargetWidth() / TargetHeight() : (float)Screen.width / Screen.height;
 			if (!m_Ortho)
 				return Matrix4x4.Perspective(m_Fov, aspect, m_Near, m_Far);
 			Matrix4x4 m = Matrix4x4.zero;

@@ -11,6 +11,8 @@ namespace UnityEngine
 		internal static Vector3 Internal_LastVertex;
 		internal static float Internal_LastU, Internal_LastV;
 		internal static Color[] Internal_UnitColors = new Color[8];
+		// This frame's primitives: the target drawn into (null: the screen), the active material, the blend.
+		internal static System.Collections.Generic.List<(RenderTexture target, Material material, int blend)> Internal_Draws = new System.Collections.Generic.List<(RenderTexture, Material, int)>();
 		static System.Collections.Generic.Stack<bool> s_Ortho = new System.Collections.Generic.Stack<bool>();
 
 		public static void Begin(int mode) { Internal_Mode = mode; }
@@ -18,6 +20,7 @@ namespace UnityEngine
 		{
 			Internal_Mode = -1;
 			Internal_Primitives++;
+			Internal_Draws.Add((RenderTexture.active, Material.Internal_ActiveMaterial, Internal_BlendDst));
 		}
 		public static void Vertex3(float x, float y, float z)
 		{

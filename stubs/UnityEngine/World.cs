@@ -473,6 +473,7 @@ namespace UnityEngine
 
 		static void Render()
 		{
+			GL.Internal_Draws.Clear();
 			List<Camera> cameras = new List<Camera>();
 			foreach (Camera c in Live<Camera>())
 				if (c.enabled)
@@ -483,12 +484,20 @@ namespace UnityEngine
 				if (cam.m_Destroyed)
 					continue;
 				Camera.Internal_Current = cam;
-				Send(cam.gameObject, "PreRender", null, false);
+				SendEnabled(cam.gameObject, "PreRender");
 				foreach (Renderer r in Live<Renderer>())
-					Send(r.gameObject, "Render", null, false);
-				Send(cam.gameObject, "PostRender", null, false);
+					SendEnabled(r.gameObject, "Render");
+				SendEnabled(cam.gameObject, "PostRender");
 				Camera.Internal_Current = null;
 			}
+		}
+
+		// The render callbacks go, as Update does, to enabled behaviours only.
+		static void SendEnabled(GameObject go, string name)
+		{
+			foreach (Component c in go.Internal_Components.ToArray())
+				if (!c.m_Destroyed && !(c is Behaviour && !((Behaviour)c).enabled))
+					Call(c, name, null, false);
 		}
 	}
 }
