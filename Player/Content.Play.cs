@@ -158,7 +158,7 @@ public static partial class Content
 	// The follow camera on the root; under "level" the animated camera that flies in, with the HUD.
 	static GameObject CameraPrefab()
 	{
-		GameObject go = Make("Camera");
+		GameObject go = Make("Camera", null, "Camera");
 		Add<CameraManager>(go);
 		Add<PositionEuler>(go);
 		Add<LooseCameraRotator>(go);
