@@ -70,7 +70,7 @@ public static partial class Content
 	public static void BuildMusicPlayer()
 	{
 		GameObject go = Make("MusicPlayer");
-		Add<AudioSource>(go).loop = true;
+		Add<AudioSource>(go);
 		MusicPlayer music = Add<MusicPlayer>(go);
 		music.m_MusicVolume = 1;
 		music.m_DefaultMainMusic = Sound("main music", 120);

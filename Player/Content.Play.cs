@@ -221,7 +221,7 @@ public static partial class Content
 		GameObject go = Make("BallSounds");
 		BallSoundController sounds = Add<BallSoundController>(go);
 		GameObject source = Make("SoundSource");
-		Add<AudioSource>(source).loop = true;
+		Add<AudioSource>(source);
 		sounds.soundSourceObject = Prefab(source);
 		Sounds(sounds, "hardHit1", "hardHit2", "hardHit3", "hardRoll1", "hardRoll2", "hardRoll3", "softRoll",
 			"softHit1", "softHit2", "softHit3", "softSteady", "falling", "stateToSoft", "stateToHard",

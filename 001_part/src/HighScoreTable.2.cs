@@ -7,14 +7,7 @@ public partial class HighScoreTable
     /// </summary>
     string CalculateNameText()
     {
-        string text = "";
-        for (int i=0;i<m_Entries.Count;i++)
-        {
-            if (i > 0)
-                text += "\n";
-            text += ((Entry)m_Entries[i]).name;
-        }
-        return text;
+        return JoinEntries(e => e.name);
     }
     
     /// <summary>
@@ -22,13 +15,14 @@ public partial class HighScoreTable
     /// </summary>
     string CalculateScoreText()
     {
-        string text = "";
+        return JoinEntries(e => e.score.ToString());
+    }
+    
+    string JoinEntries(System.Func<Entry, string> field)
+    {
+        string[] lines = new string[m_Entries.Count];
         for (int i=0;i<m_Entries.Count;i++)
-        {
-            if (i > 0)
-                text += "\n";
-            text += ((Entry)m_Entries[i]).score;
-        }
-        return text;
+            lines[i] = field((Entry)m_Entries[i]);
+        return string.Join("\n", lines);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the engine: a sound source. State only: it records what it is asked to play;
-// a played clip counts as playing for its length in game time (or until Stop when it loops).
+// Stop forgets the clip being played.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		// Set by the host as a designer would; only the playing state reads it.
-		internal bool loop { get; set; }
 
 		// PlayOneShot calls on this source, in order.
 		internal List<Shot> Internal_OneShots = new List<Shot>();
@@ -27,8 +25,6 @@ namespace UnityEngine
 		internal int Internal_PlayCount;
 		internal AudioClip Internal_Playing;
 		internal float Internal_PlayStart;
-
-		internal bool Internal_IsPlaying => Internal_Playing != null && (loop || Time.time - Internal_PlayStart < Internal_Playing.length);
 
 		public void Play() { Internal_PlayCount++; Internal_Playing = clip; Internal_PlayStart = Time.time; }
 

@@ -85,7 +85,7 @@ namespace UnityEngine
 			return Vector3.Normalize(sum);
 		}
 
-		// Each one's collidesWith must share a bit with the other's layerMask.
+		// Two colliders touch when one's collidesWith shares a bit with the other's layerMask.
 		// One side naming the other's layer is enough: FalloutCollider sits on no layer, so queries
 		// miss it, and names the ball's layer in its own collidesWith.
 		static bool Touches(Collider a, Collider b)

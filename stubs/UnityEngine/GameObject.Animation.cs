@@ -10,16 +10,14 @@ namespace UnityEngine
 
 		public void PlayAnimation(Animation clip)
 		{
-			AnimationComponent a = GetComponent(typeof(AnimationComponent)) as AnimationComponent;
-			if (a != null) a.Play(clip);
+			if (animation != null) animation.Play(clip);
 		}
 
 		public void SampleAnimation(Animation clip, float time) { Internal_SampledAnimation = clip; Internal_SampledTime = time; }
 
 		public void StopAnimation()
 		{
-			AnimationComponent a = GetComponent(typeof(AnimationComponent)) as AnimationComponent;
-			if (a != null) a.Stop();
+			if (animation != null) animation.Stop();
 		}
 	}
 }

@@ -9,10 +9,9 @@ namespace UnityEngine
 		internal Dictionary<string, Texture> Internal_Textures = new Dictionary<string, Texture>();
 		internal Dictionary<string, Matrix4x4> Internal_Matrices = new Dictionary<string, Matrix4x4>();
 		internal Shader m_Shader;
-		// Pass last activated on this material (-1: none); the material whose pass is active, and how many SetPass calls so far.
+		// Pass last activated on this material (-1: none), and the material whose pass is active.
 		internal int Internal_LastPass = -1;
 		internal static Material Internal_ActiveMaterial;
-		internal static int Internal_SetPassCount;
 
 		protected internal override Object Internal_CloneAsset()
 		{
@@ -48,7 +47,6 @@ namespace UnityEngine
 		{
 			selfReference.Internal_LastPass = pass;
 			Internal_ActiveMaterial = selfReference;
-			Internal_SetPassCount++;
 		}
 		private static partial Material Internal_Create(string shader)
 		{

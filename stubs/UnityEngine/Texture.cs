@@ -7,18 +7,13 @@ namespace UnityEngine
 	{
 		internal static int m_MasterTextureLimit;
 		internal static int m_Aniso = EnableAniso;
-		// Names of the global textures made spherical, and how many SetSpherical calls so far.
+		// Names of the global textures made spherical.
 		internal static HashSet<string> Internal_Spherical = new HashSet<string>();
-		internal static int Internal_SphericalCount;
 
 		private static partial int Internal_GetMasterTextureLimit() { return m_MasterTextureLimit; }
 		private static partial void Internal_SetMasterTextureLimit(int value) { m_MasterTextureLimit = value; }
 		private static partial int Internal_GetAniso() { return m_Aniso; }
 		private static partial void Internal_SetAniso(int value) { m_Aniso = value; }
-		private static partial void Internal_SetSpherical(string texname)
-		{
-			Internal_Spherical.Add(texname);
-			Internal_SphericalCount++;
-		}
+		private static partial void Internal_SetSpherical(string texname) { Internal_Spherical.Add(texname); }
 	}
 }
