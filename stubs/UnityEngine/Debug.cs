@@ -7,6 +7,7 @@ namespace UnityEngine
 
 		public static void Log(object message) { s_Log.Add(message == null ? "Null" : message.ToString()); }
 		public static void Log(object message, Object context) { Log(message); }
+		// Debug lines show in the editor only; a player draws none.
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}

@@ -25,7 +25,7 @@ namespace UnityEngine
 		// Builds scene n when the game asks for it.
 		public static System.Action<int> sceneBuilder { set { World.s_SceneBuilder = value; } }
 
-		// Builds the loader scene (level -1): its objects persist, then they awake.
+		// Builds the loader scene (level -1): its objects and prefabs persist, then the objects awake.
 		public static void BuildLoader(System.Action build)
 		{
 			int first = World.s_Objects.Count;
@@ -33,7 +33,7 @@ namespace UnityEngine
 			{
 				build();
 				foreach (GameObject go in World.s_Objects.GetRange(first, World.s_Objects.Count - first))
-					if (!go.m_Prefab && go.transform.parent == null)
+					if (go.transform.parent == null)
 						go.m_Persistent = true;
 			});
 		}

@@ -339,8 +339,9 @@ namespace UnityEngine
 		{
 			s_LevelPending = false;
 			int level = Application.s_LoadedLevel;
-			foreach (GameObject go in LiveObjects())
-				if (go.m_Transform.m_Parent == null && !Persistent(go.m_Transform))
+			// The scene's prefabs go with it; the loader's persist.
+			foreach (GameObject go in s_Objects.ToArray())
+				if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !Persistent(go.m_Transform))
 					DestroyNow(go);
 			if (s_SceneBuilder != null)
 				Build(() => s_SceneBuilder(level));
