@@ -276,7 +276,7 @@ public static partial class Content
 
 	static GameObject Prefab(GameObject go) { return Host.MakePrefab(go); }
 
-	// Adds a game script by name (for the game's internal classes).
+	// Adds a box collider with the given centre and half extents.
 	static Collider Box(GameObject go, Vector3 center, Vector3 halfExtents)
 	{
 		Collider box = Add<Collider>(go);

@@ -18,10 +18,6 @@ namespace UnityEngine
 		float m_Start;	// game time the current clip started, while playing
 		float m_Held;	// clip time, while not playing
 
-		// Last Sample(): the clip (null if none) and its time.
-		internal Animation Internal_SampledClip;
-		internal float Internal_SampledTime;
-
 		// Host: adds a clip (once); the first one added is the default.
 		internal void AddClip(Animation clip) { if (clip != null && !m_Clips.Contains(clip)) m_Clips.Add(clip); }
 
@@ -59,8 +55,8 @@ namespace UnityEngine
 		// Back to the start of the current clip.
 		public void Rewind() { Advance(); if (m_Playing) m_Start = Time.time; else m_Held = 0f; }
 
-		// Applies the current clip at its current time (recorded).
-		public void Sample() { Internal_SampledTime = ClipTime(); Internal_SampledClip = Internal_Current; }
+		// Applies the current clip at its current time (no pose to apply here).
+		public void Sample() { }
 
 		int Find(string name)
 		{

@@ -4,7 +4,7 @@ namespace UnityEngine
 	public class Application
 	{
 		internal static int s_LoadedLevel = -1;
-		internal static int s_RegisterRequests, s_DownloadRequests;
+		internal static int s_RegisterRequests;
 
 		public static bool isEditor { get { return false; } }
 		public static bool isPlayer { get { return true; } }
@@ -24,7 +24,7 @@ namespace UnityEngine
 
 		// Stand-ins for the publisher's registration and download services: recorded, nothing more.
 		public static void RegisterAmbrosiaNow() { s_RegisterRequests++; }
-		public static void DownloadLatestVersionNow() { s_DownloadRequests++; }
+		public static void DownloadLatestVersionNow() { }
 		public static string LatestVersionOfGooball() { return null; }
 	}
 }

@@ -8,10 +8,9 @@ namespace UnityEngine
 	{
 		public Collider collider { get; }
 		public Vector3 position { get; }
-		public Vector3 normal { get; }
 		public float distance { get; }
 
-		internal RayCollision(Collider c, Vector3 p, Vector3 n, float d) { collider = c; position = p; normal = n; distance = d; }
+		internal RayCollision(Collider c, Vector3 p, float d) { collider = c; position = p; distance = d; }
 
 		public static implicit operator bool(RayCollision r) { return (object)r != null; }
 	}
@@ -19,10 +18,9 @@ namespace UnityEngine
 	public class SphereCollision
 	{
 		public Collider collider { get; }
-		public Vector3 position { get; }
 		public Vector3 normal { get; }
 
-		internal SphereCollision(Collider c, Vector3 p, Vector3 n) { collider = c; position = p; normal = n; }
+		internal SphereCollision(Collider c, Vector3 n) { collider = c; normal = n; }
 	}
 
 	public struct Contact
@@ -54,10 +52,9 @@ namespace UnityEngine
 			foreach (Collider c in World.Live<Collider>())
 			{
 				float t;
-				Vector3 n;
-				if (c.enabled && (c.gameObject.layerMask & mask) != 0 && Ray(c, origin, d, out t, out n)
+				if (c.enabled && (c.gameObject.layerMask & mask) != 0 && Ray(c, origin, d, out t)
 					&& t <= length && (best == null || t < best.distance))
-					best = new RayCollision(c, origin + d * t, n, t);
+					best = new RayCollision(c, origin + d * t, t);
 			}
 			return best;
 		}
@@ -71,7 +68,7 @@ namespace UnityEngine
 				Vector3 p, n;
 				float depth;
 				if (c.enabled && (c.gameObject.layerMask & mask) != 0 && Touch(c, center, radius, out p, out n, out depth))
-					found.Add(new SphereCollision(c, p, n));
+					found.Add(new SphereCollision(c, n));
 			}
 			return found.ToArray();
 		}
@@ -221,10 +218,9 @@ namespace UnityEngine
 		}
 
 		// Entry distance of a ray (unit d) into the collider's shape; a ray starting inside misses.
-		static bool Ray(Collider c, Vector3 o, Vector3 d, out float dist, out Vector3 normal)
+		static bool Ray(Collider c, Vector3 o, Vector3 d, out float dist)
 		{
 			dist = 0;
-			normal = Vector3.zero;
 			TransformComponent t = c.transform;
 			primitiveCollider s = c as primitiveCollider;
 			if (s != null)
@@ -235,7 +231,6 @@ namespace UnityEngine
 				if (k <= 0 || b > 0 || disc < 0)
 					return false;
 				dist = -b - System.MathF.Sqrt(disc);
-				normal = Vector3.Normalize(m + d * dist);
 				return true;
 			}
 			if (!c.hasBox)
@@ -262,7 +257,6 @@ namespace UnityEngine
 			if (axis < 0 || near < 0 || near > far)
 				return false;
 			dist = near;
-			normal = t.rotation * Axis(axis, Get(ld, axis) > 0 ? -1 : 1);
 			return true;
 		}
 

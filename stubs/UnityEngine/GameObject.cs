@@ -14,8 +14,6 @@ namespace UnityEngine
 		string m_Tag = "Untagged";
 		int m_LayerMask = 1;
 
-		public GameObject() : this("GameObject") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;

@@ -17,7 +17,7 @@ namespace UnityEngine
 			Input.Clear();
 			Application.s_LoadedLevel = -1;
 			Application.isPanther = false;
-			Application.s_RegisterRequests = Application.s_DownloadRequests = 0;
+			Application.s_RegisterRequests = 0;
 			PlayerPrefs.Load(dataFolder);
 			PlayerDictionary.Load(dataFolder);
 		}

@@ -9,7 +9,6 @@ namespace UnityEngine
 		{
 			public Color startColor, endColor;
 			public List<Vector3> positions = new List<Vector3>();
-			public float startWidth = 1f, endWidth = 1f;
 
 			public Line Copy()
 			{
@@ -47,14 +46,6 @@ namespace UnityEngine
 			if (selfReference.Internal_Lines.TryGetValue(handle, out l))
 				l.positions.Add(position);
 		}
-		private static partial void Internal_SetWidth(LineRenderer selfReference, int handle, float start, float end)
-		{
-			Line l;
-			if (selfReference.Internal_Lines.TryGetValue(handle, out l))
-			{
-				l.startWidth = start;
-				l.endWidth = end;
-			}
-		}
+		private static partial void Internal_SetWidth(LineRenderer selfReference, int handle, float start, float end) { }
 	}
 }

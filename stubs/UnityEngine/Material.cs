@@ -6,24 +6,21 @@ namespace UnityEngine
 	public partial class Material
 	{
 		internal Dictionary<string, Color> Internal_Colors = new Dictionary<string, Color>();
-		internal Dictionary<string, Texture> Internal_Textures = new Dictionary<string, Texture>();
 		internal Dictionary<string, Matrix4x4> Internal_Matrices = new Dictionary<string, Matrix4x4>();
 		internal Shader m_Shader;
-		// Pass last activated on this material (-1: none), and the material whose pass is active.
-		internal int Internal_LastPass = -1;
+		// The material whose pass is active.
 		internal static Material Internal_ActiveMaterial;
 
 		protected internal override Object Internal_CloneAsset()
 		{
 			Material m = (Material)base.Internal_CloneAsset();
 			m.Internal_Colors = new Dictionary<string, Color>(Internal_Colors);
-			m.Internal_Textures = new Dictionary<string, Texture>(Internal_Textures);
 			m.Internal_Matrices = new Dictionary<string, Matrix4x4>(Internal_Matrices);
 			return m;
 		}
 
 		private static partial void Internal_SetColor(Material selfReference, string name, Color color) { selfReference.Internal_Colors[name] = color; }
-		private static partial void Internal_SetTexture(Material selfReference, string name, Texture tex) { selfReference.Internal_Textures[name] = tex; }
+		private static partial void Internal_SetTexture(Material selfReference, string name, Texture tex) { }
 		private static partial void Internal_SetMatrix(Material selfReference, string name, Matrix4x4 mat) { selfReference.Internal_Matrices[name] = mat; }
 
 		// Colours both have are interpolated; the rest is left as it is.
@@ -45,7 +42,6 @@ namespace UnityEngine
 		}
 		private static partial void Internal_SetPass(Material selfReference, int pass)
 		{
-			selfReference.Internal_LastPass = pass;
 			Internal_ActiveMaterial = selfReference;
 		}
 		private static partial Material Internal_Create(string shader)

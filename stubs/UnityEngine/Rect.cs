@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		float x0, y0, x1, y1;
 
-		public Rect(float x, float y, float width, float height) { x0 = x; y0 = y; x1 = x + width; y1 = y + height; }
-
 		// Setting an edge moves only that edge.
 		public float xMin { get => x0; set => x0 = value; }
 		public float xMax { get => x1; set => x1 = value; }

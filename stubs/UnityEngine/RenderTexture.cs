@@ -9,7 +9,6 @@ namespace UnityEngine
 
 		internal int Internal_Width, Internal_Height, Internal_Depth;
 		internal bool Internal_Created;
-		internal Color Internal_BorderColor;
 
 		public RenderTexture(int width, int height, int depth)
 		{
@@ -19,7 +18,7 @@ namespace UnityEngine
 		}
 
 		public void Create() { Internal_Created = true; }
-		public void SetBorderColor(Color color) { Internal_BorderColor = color; }
+		public void SetBorderColor(Color color) { }
 		// Publishes this texture as the global shader texture of that name.
 		public void SetGlobalProperty(string name) { ShaderProperties.SetTexture(name, this); }
 	}

@@ -6,7 +6,6 @@ namespace UnityEngine
 		internal string Internal_Source = "";
 		internal int Internal_PassCount = 1;
 		internal static int m_TextureUnitCount = 4;
-		internal static Color Internal_GlobalColor;
 		internal static int Internal_ClearCount;
 
 		// Named by the first quoted word; passes counted in the first SubShader (at least one).
@@ -31,14 +30,10 @@ namespace UnityEngine
 			return s;
 		}
 
-		// Clearing the registrations: counted, and the global shader colour goes back to none.
-		private static partial void Internal_ClearAll()
-		{
-			Internal_ClearCount++;
-			Internal_GlobalColor = default(Color);
-		}
+		// Clearing the registrations: counted.
+		private static partial void Internal_ClearAll() { Internal_ClearCount++; }
 		private static partial int Internal_GetTextureUnitCount() { return m_TextureUnitCount; }
 		private static partial void Internal_SetTextureUnitCount(int value) { m_TextureUnitCount = value; }
-		private static partial void Internal_SetColor(Color color) { Internal_GlobalColor = color; }
+		private static partial void Internal_SetColor(Color color) { }
 	}
 }

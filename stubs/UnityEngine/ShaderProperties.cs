@@ -6,11 +6,10 @@ namespace UnityEngine
 	public partial class ShaderProperties
 	{
 		internal static Dictionary<string, float> Internal_Floats = new Dictionary<string, float>();
-		internal static Dictionary<string, Color> Internal_Colors = new Dictionary<string, Color>();
 		internal static Dictionary<string, Texture> Internal_Textures = new Dictionary<string, Texture>();
 
 		private static partial void Internal_SetFloat(string name, float f) { Internal_Floats[name] = f; }
-		private static partial void Internal_SetColor(string name, Color color) { Internal_Colors[name] = color; }
+		private static partial void Internal_SetColor(string name, Color color) { }
 		private static partial void Internal_SetTexture(string name, Texture tex) { Internal_Textures[name] = tex; }
 	}
 }
