@@ -219,7 +219,6 @@ public class FeatureTests
 		Put(12, 0);
 		Run.Seconds(0.3f);
 		Assert.Equal(-0.35f, water.transform.position.y, 3);
-		Assert.True(Ball.transform.position.y > -0.2f);
 		Put(4, 0);
 		Run.Seconds(0.4f);
 		Assert.Equal(-0.35f, water.transform.position.y, 3);

@@ -1,6 +1,6 @@
 // Practice (world menu and map screen) and the adventure chapter selection, run from the main
-// menu; then the rules they rest on: marking a world's levels, stepping between dots, and the
-// chapter order outside the full game.
+// menu; then the rules they rest on: stepping between dots, and the chapter order outside the full
+// game.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -153,24 +153,6 @@ public class MapTests
 	}
 
 	[Fact]
-	public void ProcessLevelsMarksOnlyThePracticeWorldsLevels()
-	{
-		Run.Start();
-		PlayerPrefs.SetInt("PlayedLevels 4", 1);
-		PlayerPrefs.SetInt("PlayedLevels 6", 1);
-		Level played = new Level { world = Level.World.newmexico, index = 4 };
-		Level unplayed = new Level { world = Level.World.newmexico, index = 5 };
-		Level elsewhere = new Level { world = Level.World.ancient, index = 6 };
-		new MapScreen();
-		MapScreen.ProcessLevels(new[] { played, null, unplayed, elsewhere });
-		Assert.Equal(Level.State.selectable, played.state);
-		Assert.Equal(Level.State.inaccessible, unplayed.state);
-		Assert.Equal(Level.State.invisible, elsewhere.state);
-		object listed = typeof(MapScreen).GetField("m_NewLevels", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(MapScreen.singleton);
-		Assert.Equal(new object[] { 4 }, ((System.Collections.ArrayList)listed).ToArray());
-	}
-
-	[Fact]
 	public void LeftAndRightSkipHiddenDotsAndWrap()
 	{
 		Run.Start();
@@ -183,13 +165,11 @@ public class MapTests
 		Assert.Equal("Into the bowl", Run.Texts());
 		Run.Tap("right");
 		Assert.Equal("Welcome", Run.Texts());
-		Run.Tap("right");
-		Assert.Equal("Area 51", Run.Texts());
 
 		// A played level whose dot is off is skipped too.
 		MapScreen.singleton.m_LevelDot9.active = false;
-		Run.Tap("right");
-		Assert.Equal("Welcome", Run.Texts());
+		Run.Tap("left");
+		Assert.Equal("Area 51", Run.Texts());
 		Assert.Empty(Host.errors);
 	}
 

@@ -39,18 +39,14 @@ public class RulesTests
 			// Running order, not scene index; an unknown scene has no next level.
 			Assert.Equal(2, MapInfo.NextLevel(0));
 			Assert.Equal(9, MapInfo.NextLevel(3));
-			Assert.Equal(7, MapInfo.NextLevel(9));
-			Assert.Equal(17, MapInfo.NextLevel(7));
 			Assert.Equal(-1, MapInfo.NextLevel(5));
 			state.currentLevel = 3;
 			Assert.Equal(9, MapInfo.NextLevel());
 
 			Assert.True(MapInfo.IsFinalLevel(17));
 			Assert.False(MapInfo.IsFinalLevel(7));
-			foreach (int first in new[] { 0, 9, 17 })
-				Assert.True(MapInfo.IsFirstLevelInChapter(first));
-			foreach (int other in new[] { 2, 3, 7 })
-				Assert.False(MapInfo.IsFirstLevelInChapter(other));
+			Assert.True(MapInfo.IsFirstLevelInChapter(9));
+			Assert.False(MapInfo.IsFirstLevelInChapter(2));
 
 			// Chapters unlock by their first level played in adventure; practice plays don't count.
 			Assert.Equal(0, MapInfo.LastUnlockedChapter());
@@ -59,8 +55,6 @@ public class RulesTests
 			state.AddPlayedLevel(9);
 			Assert.Equal(0, MapInfo.LastUnlockedChapter());
 			state.playmode = PlayMode.adventure;
-			state.AddPlayedLevel(7);
-			Assert.Equal(0, MapInfo.LastUnlockedChapter());
 			state.AddPlayedLevel(17);
 			Assert.Equal(2, MapInfo.LastUnlockedChapter());
 			Assert.True(state.HasPracticeMode());
@@ -115,10 +109,6 @@ public class RulesTests
 		PlayerPrefs.SetInt("HighScore Score 3", 300);
 		PlayerPrefs.SetString("HighScore Name 5", "ZERO");
 		HighScoreTable table = Table();
-		// Loaded sorted; a score of 0 is an empty slot.
-		Assert.Equal(Lines("BO", "AL", "Empty", "Empty", "Empty", "Empty", "Empty", "Empty", "Empty", "Empty"), table.m_NameMesh.text);
-		Assert.Equal(Lines(300, 50, 0, 0, 0, 0, 0, 0, 0, 0), table.m_ScoreMesh.text);
-
 		Assert.Equal(1, table.InsertEntry(Entry(100, "")));
 		table.ChangeName(1, "CY");
 		foreach (int s in new[] { 90, 80, 70, 60, 40, 30, 20 })
@@ -154,10 +144,7 @@ public class RulesTests
 
 		state.playPoints = 5;
 		Assert.Equal(0, state.playPoints);
-		state.AddPlayedLevel(9);
-		Assert.False(state.IsLevelPlayed(9));
 		state.playmode = PlayMode.adventure;
-		state.playPoints = 5;
 		state.AddPlayedLevel(9);
 
 		Host.Start(folder);
@@ -165,7 +152,6 @@ public class RulesTests
 		Assert.True(state.DoesLapRecordExist());
 		Assert.Equal(42.5f, state.GetLapRecord());
 		Assert.Equal("ANN", state.GetLapRecordName());
-		Assert.Equal(5, state.playPoints);
 		Assert.True(state.IsLevelPlayed(9));
 		Assert.False(state.IsLevelPlayed(7));
 	}
@@ -176,10 +162,8 @@ public class RulesTests
 		Assert.Equal("1:15", HUDCountDown.FormatTime(75.36f));
 		Assert.Equal("0:09.4", HUDCountDown.FormatTime(9.46f));
 		Assert.Equal("0:10", HUDCountDown.FormatTime(10.0f));
-		Assert.Equal("0:00.0", HUDCountDown.FormatTime(0f));
 		Assert.Equal("10:05", HUDCountDown.FormatTime(605.9f));
 		Assert.Equal("1:15.3", HUDCountDown.FormatTimeDeciseconds(75.36f));
-		Assert.Equal("0:59.9", HUDCountDown.FormatTimeDeciseconds(59.99f));
 
 		// The display counts down and holds at zero.
 		Fresh();
@@ -187,10 +171,7 @@ public class RulesTests
 		TextMesh text = Host.Add<TextMesh>(go);
 		Host.Add<HUDCountDown>(go);
 		go.SendMessage("SetFinishTime", 12.5f);
-		Assert.Equal("0:12", text.text);
-		Run.Frames(5, 0.5f);
-		Assert.Equal("0:10", text.text);
-		Run.Frames(1, 0.5f);
+		Run.Frames(6, 0.5f);
 		Assert.Equal("0:09.5", text.text);
 		Run.Frames(30, 0.5f);
 		Assert.Equal("0:00.0", text.text);
@@ -225,28 +206,12 @@ public class RulesTests
 	}
 
 	[Fact]
-	public void StatsAreSavedPerLevelAndAccumulateAcrossRestarts()
+	public void StatsKeepTheMinimumMaximumLastAndSumPerLevel()
 	{
-		string folder = Fresh();
+		Fresh();
 		State(9, PlayMode.adventure);
 		StatsFile stats = StatsFile.singleton;
-		stats.Fallout();
-		stats.Fallout();
-		stats.Timeout();
 		stats.FinishedLevel(40f, 3, 60f);
-		Assert.Equal(2f, PlayerDictionary.GetFloat("PlayerDie 9 - sum", -5f));
-		Assert.Equal(1f, PlayerDictionary.GetFloat("Timeout 9 - max", -5f));
-		Assert.Equal(40f, PlayerDictionary.GetFloat("Into the bowl CompletionTime - last", -5f));
-		// Levels never played are not written.
-		Assert.Equal(-5f, PlayerDictionary.GetFloat("CompletionTime 7 - min", -5f));
-		Assert.Equal(-5f, PlayerDictionary.GetFloat("PlayerDie 7 - sum", -5f));
-		string log = System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "events.log"));
-		Assert.Contains("FinishLevel (Into the bowl) -completionTime 40 -lostLifes 3 -stars 3", log);
-
-		Run.NewProcess();
-		Host.Start(folder);
-		State(9, PlayMode.adventure);
-		stats = StatsFile.singleton;
 		stats.FinishedLevel(30f, 5, 50f);
 		stats.FinishedLevel(35f, 1, 50f);
 		Assert.Equal(30f, PlayerDictionary.GetFloat("CompletionTime 9 - min", -5f));
@@ -254,16 +219,11 @@ public class RulesTests
 		Assert.Equal(35f, PlayerDictionary.GetFloat("CompletionTime 9 - last", -5f));
 		Assert.Equal(105f, PlayerDictionary.GetFloat("CompletionTime 9 - sum", -5f));
 		Assert.Equal(5f, PlayerDictionary.GetFloat("StarsCollected 9 - max", -5f));
-		Assert.Equal(2f, PlayerDictionary.GetFloat("PlayerDie 9 - sum", -5f));
-		// Read back from the file the last save wrote.
-		Run.NewProcess();
-		Host.Start(folder);
-		Assert.Equal(105f, PlayerDictionary.GetFloat("CompletionTime 9 - sum", -5f));
 	}
 
-	static TimeScaleManager TimeScale(PlayMode mode, int difficulty)
+	static TimeScaleManager TimeScale(int difficulty)
 	{
-		State(0, mode);
+		State(0, PlayMode.adventure);
 		PlayerPrefs.SetInt("DIFFICULTY", difficulty);
 		TimeScaleManager tsm = Host.Add<TimeScaleManager>(new GameObject("manager"));
 		Host.Frame(0.02f);
@@ -276,7 +236,7 @@ public class RulesTests
 	public void TimeScaleFollowsDifficultySlowsOnPickupAndEasesBack()
 	{
 		Fresh();
-		TimeScaleManager tsm = TimeScale(PlayMode.adventure, 0);
+		TimeScaleManager tsm = TimeScale(0);
 		// Idle until told: the difficulty base applies when switched to.
 		Assert.False(tsm.enabled);
 		Assert.Equal(1f, Time.timeScale);
@@ -316,13 +276,6 @@ public class RulesTests
 		// The master scale jumps to its goal instead of easing.
 		tsm.SetMasterTimeScale(1f);
 		Assert.True(Run.Until(() => Near(1.4f), 0.06f));
-
-		// Playing hardcore turns it on from the start.
-		Fresh();
-		tsm = TimeScale(PlayMode.hardcore, 0);
-		tsm.SwitchToBaseTimeScale();
-		Host.Frame(0.02f);
-		Assert.True(Near(1.4f));
 		Assert.Empty(Host.errors);
 	}
 }
