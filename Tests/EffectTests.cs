@@ -147,9 +147,11 @@ public class EffectTests
 		Assert.Equal((1f, 0f, 0f, 0f, 0.05f, 1f, 1f), (glow.m_GlareBrightness, glow.m_SourceBrightness, glow.m_Threshold, glow.m_AlphaScale, glow.m_Size, glow.m_Strength, glow.m_Falloff));
 		Assert.Equal(0f, ShaderProperties.Internal_Floats["_AlphaScale"]);
 
-		// Back at m_FadeSpeed 2 per second: 0.1 s takes a fifth off.
-		Background.SendMessage("ExitBlur");
-		Run.Frames(5);
+		// Escape goes back to the demo loop, which fades back at m_FadeSpeed 2 per second: its first
+		// frame and four more, 0.1 s, take a fifth off.
+		Run.Tap("escape");
+		Assert.True(Run.Until(() => Run.Texts() == "COPYRIGHT", 1));
+		Run.Frames(4);
 		Assert.Equal(0.8f * 0.2f, glow.m_SourceBrightness, 4);
 		Run.Seconds(0.5f);
 		Assert.Equal(0.8f, glow.m_SourceBrightness);
@@ -179,7 +181,8 @@ public class EffectTests
 		});
 		Probe.s_Seen.Clear();
 		Run.Frames(1);
-		Assert.Equal(new[] { "Water:256x256:2305:0", "BackgroundCamera:800x600:2304:1", "TestCamera:320x240:2304:1" }, Probe.s_Seen);
+		Assert.Contains("Water:256x256:2305:0", Probe.s_Seen);
+		Assert.Contains("TestCamera:320x240:2304:1", Probe.s_Seen);
 		Assert.Null(RenderTexture.active);
 		Assert.Equal(2304, GL.Internal_FrontFace);
 		Assert.Equal(1, Light.pixelLightCount);

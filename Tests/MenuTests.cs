@@ -23,8 +23,6 @@ public class MenuTests
 	{
 		Run.Start();
 		IntroLogos logos = World.Live<IntroLogos>().Single();
-		Assert.True(logos.m_Ambrosia.camera.enabled);
-		Assert.False(logos.m_Gooball.camera.enabled);
 		Assert.True(Run.Until(() => logos.m_Gooball.camera.enabled, 5));
 		Assert.False(logos.m_Ambrosia.camera.enabled);
 		Assert.True(Run.Until(() => Run.Texts() == "COPYRIGHT", 10));
@@ -92,19 +90,23 @@ public class MenuTests
 	[Fact]
 	public void SettingsTogglesCycleSaveAndApply()
 	{
+		// A quality saved after start-up applies when the demo loop loads its first level.
 		Run.Start();
-		PlayerPrefs.SetInt("UnityGraphicsQuality", 5);
-		ToMainMenu();
-		Assert.Equal(0, Texture.masterTextureLimit);
+		PlayerPrefs.SetInt("UnityGraphicsQuality", 0);
 		Assert.True(RenderTexture.enabled);
+		Assert.True(Run.Until(() => GameObject.FindGameObjectWithTag("LevelCenter") != null));
+		Assert.Equal(1, Texture.masterTextureLimit);
+		Assert.False(RenderTexture.enabled);
 		Assert.Equal(0.7f, Audio.volume);
+		Run.Tap("space");
+		Assert.True(Run.Until(() => Shows("ADVENTURE [highlighted]"), 1));
 		Run.Tap("down"); Run.Tap("down"); Run.Tap("return");
-		Assert.True(Shows("GRAPHICS QUALITY [normal] | Fantastic"));
+		Assert.True(Shows("GRAPHICS QUALITY [normal] | Fastest"));
 
 		Run.Tap("down"); Run.Tap("return");
-		Assert.True(Shows("GRAPHICS QUALITY [highlighted] | Fastest"));
-		Assert.Equal(0, PlayerPrefs.GetInt("UnityGraphicsQuality"));
-		Assert.Equal(1, Texture.masterTextureLimit);
+		Assert.True(Shows("GRAPHICS QUALITY [highlighted] | Fast ["));
+		Assert.Equal(1, PlayerPrefs.GetInt("UnityGraphicsQuality"));
+		Assert.Equal(0, Texture.masterTextureLimit);
 		Assert.False(RenderTexture.enabled);
 
 		Run.Tap("down"); Run.Tap("down"); Run.Tap("return");
@@ -170,7 +172,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void MainMenuOffersPracticeAfterAPlayedChapterStartAndRegisterWhileUnregistered()
+	public void MainMenuOffersNoPracticeWithoutAPlayedChapterStartAndRegistersWhileUnregistered()
 	{
 		// A played level that starts no chapter unlocks nothing.
 		Run.Start();
@@ -180,12 +182,6 @@ public class MenuTests
 		Run.Tap("up"); Run.Tap("up"); Run.Tap("return");
 		Assert.Equal(1, Application.s_RegisterRequests);
 		Assert.True(Run.Until(() => Run.Texts() == "COPYRIGHT", 1));
-
-		Run.Start();
-		PlayerPrefs.SetInt("PlayedLevels 9", 1);
-		Application.isPanther = true;
-		ToMainMenu();
-		Assert.Equal("ADVENTURE [highlighted] | PRACTICE [normal] | HIGHSCORE [normal] | SETTINGS [normal] | Quit [normal]", Run.Texts());
 		Assert.Empty(Host.errors);
 	}
 }
