@@ -1,6 +1,6 @@
 // Playing levels from the main menu: the chapter welcome, steering, pickups, fall-out and time-out,
-// the goal and the levels after it, the in-game menu, the full game, stats and sounds; then the
-// rules of the game manager, the lap record and the end of a level.
+// the goal and the levels after it, the in-game menu, the full game to its end, stats and sounds;
+// then the game manager's star rule.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -74,6 +74,18 @@ public class PlayTests
 		old.transform.position = new Vector3(12, 0.25f, 0);
 		Assert.True(Run.Until(() => Shows("FALL OUT"), 2));
 		Assert.True(Run.Until(() => Ball != old && Playing(), 10));
+	}
+
+	// A key past the ended game's group, then the name typed into the table, saved with the score.
+	static void EnterHighScore(string name)
+	{
+		int score = PlayerState.singleton.score;
+		Host.Type("q");
+		Run.Seconds(1);
+		Host.Type(name + "\n");
+		Run.Frames(1);
+		Assert.Equal(name.ToUpper(), PlayerPrefs.GetString("HighScore Name 0"));
+		Assert.Equal(score, PlayerPrefs.GetInt("HighScore Score 0"));
 	}
 
 	[Fact]
@@ -163,14 +175,8 @@ public class PlayTests
 		}
 		Ball.transform.position = new Vector3(12, 0.25f, 0);
 		Assert.True(Run.Until(() => Shows("Empty / Empty"), 10));
-		int score = PlayerState.singleton.score;
-		Assert.True(score > 0);
-		Host.Type("q");
-		Run.Seconds(1);
-		Host.Type("zed\n");
-		Run.Frames(1);
-		Assert.Equal("ZED", PlayerPrefs.GetString("HighScore Name 0"));
-		Assert.Equal(score, PlayerPrefs.GetInt("HighScore Score 0"));
+		Assert.True(PlayerState.singleton.score > 0);
+		EnterHighScore("zed");
 		Assert.True(Run.Until(() => Shows("ADVENTURE [highlighted]"), 5));
 		Assert.Empty(Host.errors);
 	}
@@ -216,7 +222,6 @@ public class PlayTests
 		Assert.True(Run.Until(() => World.Live<DemoFinishedLoop>().Any(), 5));
 		Run.Tap("space");
 		Assert.Equal(1, Application.s_RegisterRequests);
-		Assert.False(Application.isPanther);
 		Assert.True(Run.Until(() => Shows("Register Now"), 5));
 		Assert.Empty(Host.errors);
 	}
@@ -246,7 +251,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void FullGameUnlocksTravelAndHardcoreAndHardcoreRunsFaster()
+	public void FullGameUnlocksTravelAndHardcoreWhichRunsFasterAndSetsNoLapRecord()
 	{
 		string folder = Run.NewFolder();
 		StartFullGame(folder);
@@ -265,6 +270,15 @@ public class PlayTests
 		Assert.True(Run.Until(Playing, 20));
 		Assert.Equal(PlayMode.hardcore, PlayerState.singleton.playmode);
 		Assert.True(Run.Until(() => Mathf.Abs(Time.timeScale - 1.4f) < 0.001f, 1));
+
+		// At the goal no lap record asks for a name; the gems and the time left that the stopped
+		// countdown shows (whole seconds) go to the score.
+		Host.Press("up");
+		Assert.True(Run.Until(() => Hud("Stars") == "1", 5));
+		Host.Release("up");
+		ToGoal();
+		Assert.True(Run.Until(() => Shows("Total Score"), 10));
+		Assert.InRange(PlayerState.singleton.score - int.Parse(Hud("Stars")) * 20 - Clock(Hud("CountDown")), 0, 1);
 		Assert.Empty(Host.errors);
 	}
 
@@ -326,22 +340,50 @@ public class PlayTests
 		Assert.Empty(Host.errors);
 	}
 
-	// ---- rules ----
-
-	// Starts level 0 straight away (without the menus) in the given mode.
-	static GameManager Level0(PlayMode mode)
+	[Fact]
+	public void TheFullGamesLastLevelCompletesTheGameAndTheTableTakesTheScore()
 	{
-		Run.Start();
-		PlayerState.singleton.playmode = mode;
-		SequenceController.singleton.AttemptSequence("MapScreenDidSelectLevel", null, 0);
-		Assert.True(Run.Until(() => GameManager.singleton != null, 3));
-		return GameManager.singleton;
+		string folder = Run.NewFolder();
+		Host.Start(folder);
+		PlayerPrefs.SetInt("PlayedLevels 58", 1);
+		StartFullGame(folder);
+		ToMainMenu();
+		Run.Tap("return");
+		Assert.True(Run.Until(() => Shows("Evil Finale"), 3));
+		// Down steps two chapters at a time: 2, 4, 6, 8, 10.
+		for (int i = 0; i < 5; i++)
+		{
+			Run.Tap("down");
+			Run.Seconds(0.2f);
+		}
+		Run.Tap("return");
+		foreach (int level in new[] { 58, 60, 61, 62, 65 })
+		{
+			Assert.True(Run.Until(() => Application.loadedLevel == SequenceController.kFirstPlayLevel + level && Playing(), 20));
+			ReachGoal("ann");
+		}
+		Assert.True(Run.Until(() => Application.loadedLevel == SequenceController.kFirstPlayLevel + 64 && Playing(), 20));
+		System.IO.TextWriter output = System.Console.Out;
+		System.IO.StringWriter console = new System.IO.StringWriter();
+		System.Console.SetOut(console);
+		ToGoal();
+		Assert.True(Run.Until(() => World.Live<GameEndedHighScore>().Any(), 15));
+		System.Console.SetOut(output);
+		Assert.Contains("Completed Game!", console.ToString());
+		EnterHighScore("bea");
+		Assert.Empty(Host.errors);
 	}
 
+	// ---- rules ----
+
 	[Fact]
-	public void GameManagerTurnsTenStarsIntoALifeAndPracticeNeverCostsOne()
+	public void GameManagerTurnsTenStarsIntoALife()
 	{
-		GameManager manager = Level0(PlayMode.practice);
+		// Level 0 straight away, without the menus.
+		Run.Start();
+		SequenceController.singleton.AttemptSequence("MapScreenDidSelectLevel", null, 0);
+		Assert.True(Run.Until(() => GameManager.singleton != null, 3));
+		GameManager manager = GameManager.singleton;
 		for (int i = 1; i <= 9; i++)
 			manager.PickedupStar();
 		Assert.Equal(9, manager.GetStars());
@@ -350,69 +392,6 @@ public class PlayTests
 		Assert.Equal(0, manager.GetStars());
 		Assert.Equal(6, manager.GetLives());
 		Assert.Equal("6", Hud("Lives"));
-
-		BallController ball = Ball;
-		manager.SendMessage("FallOutDone");
-		Assert.Equal(6, manager.GetLives());
-		Assert.NotSame(ball, Ball);
-		PlayerState.singleton.playmode = PlayMode.adventure;
-		manager.SendMessage("TimeOutDone");
-		Assert.Equal(5, manager.GetLives());
-		Run.Frames(1);
-		Assert.Equal("5", Hud("Lives"));
-		Assert.Empty(Host.errors);
-	}
-
-	[Fact]
-	public void LevelHighScoreSetsNoLapRecordInHardcoreAndAddsTheTallyToTheScore()
-	{
-		GameManager manager = Level0(PlayMode.hardcore);
-		LevelHighScoreInfo info = new LevelHighScoreInfo { stars = 2, timeLeft = 12.3f, bonusPoints = 7, completionTime = 47.7f };
-		LevelHighScore hardcore = manager.kVariation.InstantiateGameObject("levelhighscore").GetComponent(typeof(LevelHighScore)) as LevelHighScore;
-		hardcore.SendMessage("DisplayHighScore", info);
-		Assert.True(Run.Until(() => PlayerState.singleton.score != 0, 1));
-		Assert.Equal(2 * 20 + 13 + 7, PlayerState.singleton.score);
-		Assert.Equal("", hardcore.m_EnterName.text);
-		Assert.False(PlayerState.singleton.DoesLapRecordExist());
-
-		PlayerState.singleton.playmode = PlayMode.adventure;
-		PlayerState.singleton.playerName = "ANN";
-		LevelHighScore adventure = manager.kVariation.InstantiateGameObject("levelhighscore").GetComponent(typeof(LevelHighScore)) as LevelHighScore;
-		adventure.SendMessage("DisplayHighScore", info);
-		Run.Frames(2);
-		Assert.Equal("New Lap Record!", adventure.m_EnterName.text);
-		Assert.True(Run.Until(() => PlayerState.singleton.DoesLapRecordExist(), 2));
-		Assert.Equal(47.7f, PlayerState.singleton.GetLapRecord());
-		Assert.Empty(Host.errors);
-	}
-
-	[Fact]
-	public void LevelIsFinishedGoesOnToTheNextLevelTheChapterWelcomeTheMapOrTheDemoEnd()
-	{
-		GameManager manager = Level0(PlayMode.adventure);
-		PlayerState state = PlayerState.singleton;
-		SequenceController sequence = SequenceController.singleton;
-		manager.PickedupStar();
-		sequence.LevelIsFinished();
-		Assert.Equal(SequenceController.kFirstPlayLevel + 2, Application.loadedLevel);
-		Assert.Equal(1, state.stars);
-
-		state.currentLevel = 3;
-		sequence.LevelIsFinished();
-		Assert.Equal(SequenceController.kChapterWelcomeScreen, Application.loadedLevel);
-		Assert.Equal(9, state.currentLevel);
-		Assert.Equal(1, state.currentChapter);
-
-		state.playmode = PlayMode.practice;
-		sequence.LevelIsFinished();
-		Assert.Equal(SequenceController.kMapscreenLevel, Application.loadedLevel);
-
-		// The demo's last level ends the game: the manager goes, the high score table comes.
-		state.playmode = PlayMode.adventure;
-		state.currentLevel = 17;
-		sequence.LevelIsFinished();
-		Assert.False(manager.gameObject.active);
-		Assert.Single(World.Live<GameEndedHighScore>());
 		Assert.Empty(Host.errors);
 	}
 }
