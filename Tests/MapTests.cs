@@ -139,6 +139,10 @@ public class MapTests
 		Run.Seconds(0.2f);
 		Run.Tap("up");
 		Assert.Equal(new[] { 0 }, focused());
+		// Sideways takes the focus across the row, so return would start Area 51.
+		Run.Seconds(0.2f);
+		Run.Tap("right");
+		Assert.Equal(new[] { 1 }, focused());
 
 		Run.Tap("escape");
 		Assert.True(Run.Until(() => Shows("ADVENTURE [highlighted]"), 3));
@@ -163,6 +167,9 @@ public class MapTests
 		Assert.True(Run.Until(() => Application.loadedLevel == 0 && Run.Texts() == "Welcome", 3));
 		Run.Tap("left");
 		Assert.Equal("Into the bowl", Run.Texts());
+		// The newly highlighted dot's star plays once.
+		MapScreenStarNotifier notifier = MapScreen.singleton.GetComponent(typeof(MapScreenStarNotifier)) as MapScreenStarNotifier;
+		Assert.True(Run.Until(() => !notifier.enabled, 2));
 		Run.Tap("right");
 		Assert.Equal("Welcome", Run.Texts());
 

@@ -74,12 +74,15 @@ public class MenuTests
 		Run.Tap("escape");
 		Assert.True(Run.Until(() => Run.Texts() == "COPYRIGHT", 1));
 
-		// Hovering highlights an item, a click runs it.
+		// Hovering highlights an item, a click runs it; a press held from outside is no click.
 		ToMainMenu();
 		MenuController menu = MenuController.singleton;
 		TextMesh item = World.Live<TextMesh>().Single(t => t.text == "HIGHSCORE");
+		Host.MouseButton(true);
 		Host.MoveMouse(menu.m_MenuCamera.WorldToScreenPoint(item.transform.position));
 		Run.Frames(1);
+		Assert.True(Shows("HIGHSCORE [highlighted]"));
+		Host.MouseButton(false); Run.Frames(1);
 		Assert.True(Shows("HIGHSCORE [highlighted]"));
 		Host.MouseButton(true); Run.Frames(1);
 		Host.MouseButton(false); Run.Frames(1);

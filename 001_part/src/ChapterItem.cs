@@ -69,10 +69,8 @@ public class ChapterItem : MouseClickable
             while(!comp.gameObject.active) {
                 comp = comp.sideways.GetComponent(typeof(ChapterItem)) as ChapterItem;
             }
-            // Sideways moves use mouse enter/exit, not Enter/Exit, so focus and the gradient stay
-            // as they were.
-            comp.MouseEnter(); // enter the new object and exit the current one if proper keys are pressed and it is possible
-            MouseExit();
+            comp.Enter(); // enter the new object and exit the current one if proper keys are pressed and it is possible
+            Exit();
             return;
         }
         if(ver_m && down != null) {

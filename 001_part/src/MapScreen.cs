@@ -457,7 +457,7 @@ public partial class MapScreen : MonoBehaviour
 			if (level == null) continue;
 
 			// A level index was found that doesn't belong to the same world
-			if (level.world != m_World || level.index >= m_LevelDots.Length - 1 ||
+			if (level.world != m_World || level.index >= m_LevelDots.Length ||
 				m_LevelDots[level.index] == null || m_LevelDots[level.index].active == false ||
 				level.world != m_World)
 			{
@@ -489,7 +489,7 @@ public partial class MapScreen : MonoBehaviour
 			if (level == null) continue;
 
 			// A level index was found that doesn't belong to the same world
-			if (level.index >= m_LevelDots.Length - 1 || m_LevelDots[level.index] == null ||
+			if (level.index >= m_LevelDots.Length || m_LevelDots[level.index] == null ||
 				m_LevelDots[level.index].active == false || level.world != m_World)
 			{
 				continue;

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Plays each queued star group's animation one star at a time, then resets and drops emptied
+/// Plays each queued star group's animation one star at a time, then resets and drops played
 /// groups.
 /// </summary>
 public class MapScreenStarNotifier : Behaviour
@@ -13,14 +13,13 @@ public class MapScreenStarNotifier : Behaviour
 
     public void Queue(ArrayList stars)
     {
-        // A non-empty list is expected; groups are only removed when empty, and an emptied group's
-        // first element is read when resetting.
         m_StarLists.Add(stars);
         enabled = true;
     }
 
     private IEnumerator CoroutineUpdate()
     {
+        m_TimeLeft = m_SkipTime;
         // Process pending stars while leaving the map star thing.
         while( m_StarLists.Count > 0 ) {
 			ArrayList toRemove = new ArrayList();
@@ -41,12 +40,16 @@ public class MapScreenStarNotifier : Behaviour
 					yield return 0;
 				}
 				}
+				// A played group is reset and dropped below.
+				toRemove.Add(stars);
 		    }
 			foreach( object stars in toRemove ) {
+				if((stars as ArrayList).Count > 0) {
 		        AnimationComponent anim = ((GameObject)(stars as ArrayList)[0]).GetComponent(typeof(AnimationComponent)) as AnimationComponent;
 				anim.wrapMode = WrapMode.Default;
 				anim.Rewind();
 				anim.Sample();
+				}
 		        m_StarLists.Remove(stars);
 			}
 		    

@@ -65,6 +65,9 @@ public class MouseGUI : MonoBehaviour
                     MouseClick();
                     m_ButtonDownWhileInside = false;
                 }
+                // Once released inside, the next press inside is a click of its own.
+                m_ButtonDownOnEnter = false;
+                m_ButtonDownWhileInside = false;
             }
         }
         else
