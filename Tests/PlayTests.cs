@@ -123,6 +123,8 @@ public class PlayTests
 		Run.Seconds(0.5f);
 		Assert.True(Ball.IsSticky());
 		Assert.True(Ball.GetRadius() < 0.25f);
+		Rect slider = (Find("GooMeter").GetComponent(typeof(GUILayer)) as GUILayer).GetPosition("slider");
+		Assert.True(slider.yMax > slider.yMin);
 		Host.Release("x");
 		Run.Seconds(0.5f);
 		Assert.False(Ball.IsSticky());
@@ -140,6 +142,23 @@ public class PlayTests
 		Run.Frames(2);
 		Assert.Equal(Quaternion.identity, pivot.rotation);
 		Assert.True(Clock(Hud("CountDown")) < left - 2);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void EasyDifficultyRunsSlowerWithFifteenSecondsMoreForEveryLife()
+	{
+		string folder = Run.NewFolder();
+		Host.Start(folder);
+		PlayerPrefs.SetInt("DIFFICULTY", 0);
+		Run.Start(folder);
+		ToMainMenu();
+		Run.Tap("return");
+		Assert.True(Run.Until(Playing, 20));
+		Assert.True(Run.Until(() => Mathf.Abs(Time.timeScale - 0.9f) < 0.001f, 2));
+		Assert.InRange(Clock(Hud("CountDown")), 73, 75);
+		FallOff();
+		Assert.InRange(Clock(Hud("CountDown")), 73, 75);
 		Assert.Empty(Host.errors);
 	}
 
@@ -246,6 +265,9 @@ public class PlayTests
 		Run.Tap("return");
 		Assert.True(Run.Until(() => Run.Texts() == "COPYRIGHT", 2));
 		Assert.True(GameManager.singleton == null);
+		// The level played is the background, its skybox on the background camera.
+		Assert.Equal(SequenceController.kFirstPlayLevel, Application.loadedLevel);
+		Assert.Same(LevelInfo.singleton.skybox, (GameObject.FindGameObjectWithTag("BackgroundCamera").GetComponent(typeof(Skybox)) as Skybox).material);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Empty(Host.errors);
 	}
@@ -323,6 +345,11 @@ public class PlayTests
 		Run.Tap("x");
 		Run.Tap("space");
 		Assert.Equal(new[] { "stateToSoft", "stateToHard", "jumpTakeoff" }, shots.Internal_OneShots.Select(s => s.clip.name));
+		// Get-ready picks any of its three clips.
+		AudioSource events = Find("EventSounds").gameObject.audio;
+		for (int i = 0; i < 60; i++)
+			events.gameObject.SendMessage("GetReady");
+		Assert.Equal(3, events.Internal_OneShots.Select(s => s.clip.name).Where(n => n.StartsWith("getReady")).Distinct().Count());
 
 		// A drop from high up bumps hard: the critter says ouch.
 		Run.Seconds(1);

@@ -36,10 +36,11 @@ public class RulesTests
 			Assert.Equal("Into the bowl", MapInfo.GetTitle(9));
 			Assert.Equal(Level.World.ancient, MapInfo.GetWorld(17));
 
-			// Running order, not scene index; an unknown scene has no next level.
+			// Running order, not scene index; an unknown scene and the last level have no next level.
 			Assert.Equal(2, MapInfo.NextLevel(0));
 			Assert.Equal(9, MapInfo.NextLevel(3));
 			Assert.Equal(-1, MapInfo.NextLevel(5));
+			Assert.Equal(-1, MapInfo.NextLevel(17));
 			state.currentLevel = 3;
 			Assert.Equal(9, MapInfo.NextLevel());
 
@@ -271,11 +272,15 @@ public class RulesTests
 		tsm.ResetToDifficultyBase(2);
 		tsm.SwitchToBaseTimeScale();
 		Assert.True(Run.Until(() => Near(1.4f), 0.06f));
-		tsm.PickedupSlowmo(1f);
-		Assert.True(Run.Until(() => Near(0.98f), 3f));
+		tsm.PickedupSlowmo(2f);
+		Assert.True(Run.Until(() => Near(0.98f), 2f));
 		// The master scale jumps to its goal instead of easing.
 		tsm.SetMasterTimeScale(1f);
 		Assert.True(Run.Until(() => Near(1.4f), 0.06f));
+		// When a slowmo ends, the hardcore speed comes back.
+		tsm.PickedupSlowmo(1f);
+		Assert.True(Run.Until(() => Time.timeScale < 1.2f, 1f));
+		Assert.True(Run.Until(() => Near(1.4f), 5f));
 		Assert.Empty(Host.errors);
 	}
 }

@@ -195,9 +195,8 @@ public class BackgroundLevelCamera : MonoBehaviour
 	
 	public void LevelWasLoaded(int level)
 	{
-		// Only scenes above index 3 rebuild focus points, which is stricter than the >= 3 test in
-		// Enable.
-		if (level > 3)
+		// Play scenes, index 3 and up as in Enable, rebuild focus points.
+		if (level >= 3)
 		{
 			RebuildCameraInfo();
 		}

@@ -34,7 +34,7 @@ public class EventSoundController : MonoBehaviour
 	/// </summary>
 	void PlayRandom(AudioClip[] array)
 	{
-		int i = Random.RandomRange(0, array.Length-1);
+		int i = Random.RandomRange(0, array.Length);
 		audio.PlayOneShot(array[i]);
 	}
 	

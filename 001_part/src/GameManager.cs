@@ -23,6 +23,7 @@ public partial class GameManager : MonoBehaviour
     float  m_Time;
     bool   m_IsGameRunning = false;
     bool   m_FalloutColliderWasHit = false;
+    bool   m_EasyTimeAdded = false;
     float  m_StatsAvgTime = 0.0f;
     float  m_StatsAvgFrames = 0.0f;
 
@@ -136,8 +137,9 @@ public partial class GameManager : MonoBehaviour
         info.stars = m_StarsCollected;
         info.timeLeft = Mathf.Max (m_Time, 0.0f);
         info.bonusPoints = m_BonusScore;
-        // E.g. a 60 s level finished with 12.5 s left records 47.5 s.
-        info.completionTime = LevelInfo.singleton.completionTime - info.timeLeft;
+        // E.g. a 60 s level finished with 12.5 s left records 47.5 s; without LevelInfo the 60 s
+        // default applies, as in RespawnBall.
+        info.completionTime = (LevelInfo.singleton != null ? LevelInfo.singleton.completionTime : kDefaultCompletionTime) - info.timeLeft;
         GameObject lvlscore = kVariation.InstantiateGameObject ("levelhighscore");
         lvlscore.transform.transform.parent = transform;
 
@@ -243,11 +245,14 @@ public partial class GameManager : MonoBehaviour
         Skybox skybox = cameraManager.GetComponentInChildren(typeof(Skybox)) as Skybox;
         if (info != null)
         {
-            // Difficulty 0 adds 15 s to LevelInfo itself, so ReachedGoal measures against the same
-            // total.
+            // Difficulty 0 adds 15 s to LevelInfo itself, once per level, so ReachedGoal measures
+            // against the same total.
             int diff = PlayerPrefs.GetInt ("DIFFICULTY", 1);
-            if (diff == 0)
+            if (diff == 0 && !m_EasyTimeAdded)
+            {
                 info.completionTime += 15.0f;
+                m_EasyTimeAdded = true;
+            }
             skybox.material = info.skybox;
             completionTime = info.completionTime;
         }

@@ -27,6 +27,8 @@ public class HUDGooMeter : MonoBehaviour
             r.xMin = m_FullSize.xMin;
             r.xMax = m_FullSize.xMax;
             r.yMin = m_FullSize.yMin;
+            // The slider's top rises with the ball's stickyness.
+            r.yMax = Mathf.Lerp(m_FullSize.yMin, m_FullSize.yMax, ball.GetStickyness());
             gl.SetPosition("slider", r);
         }
     }

@@ -315,13 +315,12 @@ internal class MapInfo
     }
     
     /// <summary>
-    /// Returns the scene index of the next level in running order. At the final level this reads
-    /// past it, into a null slot or out of range.
+    /// Returns the scene index of the next level in running order, or -1 after the last one.
     /// </summary>
     static public int NextLevel( int index )
     {
         Level thishere = MapInfo.LevelWithIndex( index );
-        if( thishere == null )
+        if( thishere == null || thishere.number + 1 >= MapInfo.levels.Length || MapInfo.levels[thishere.number + 1] == null )
             return -1;
         return MapInfo.levels[thishere.number + 1].index;
     }

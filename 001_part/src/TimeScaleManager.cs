@@ -15,8 +15,8 @@ public class TimeScaleManager : MonoBehaviour
     private void Awake()
     {
         m_Difficulty = PlayerPrefs.GetInt( "DIFFICULTY", 1 );
-        // Hardcore replaces the difficulty speed. ResetToDifficultyBase leaves the goal unchanged
-        // while hardcore is on.
+        // Hardcore replaces the difficulty speed. ResetToDifficultyBase goes back to the hardcore
+        // speed while hardcore is on.
         if (Application.isPlayer && PlayerState.singleton.playmode == PlayMode.hardcore)
         {
             SetHardcore(true);
@@ -30,7 +30,7 @@ public class TimeScaleManager : MonoBehaviour
     public void SetHardcore(bool state)
     {
         m_Hardcore = state;
-        m_TimeScaleGoal = m_HardcoreSpeed;
+        ResetToDifficultyBase(m_Difficulty);
     }
     
     private void SetGoal(float goal)
@@ -45,6 +45,10 @@ public class TimeScaleManager : MonoBehaviour
         if(m_Hardcore == false)
         {
             m_TimeScaleGoal = m_Difficulties[m_Difficulty];
+        }
+        else
+        {
+            m_TimeScaleGoal = m_HardcoreSpeed;
         }
     }
     
@@ -61,8 +65,8 @@ public class TimeScaleManager : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // The step grows with slowmo length. With length 0 it stays at 0 and the scale never
-        // moves.
+        // The step grows with slowmo length, which is 1 until a slowmo is picked up. With length 0
+        // it stays at 0 and the scale never moves.
         float EvalT = 6f * m_CurrentLength * Time.deltaTime;
         m_TimeScale = Mathf.Lerp(m_TimeScale, m_TimeScaleGoal, EvalT);
         if(Mathf.Abs(m_TimeScale - m_TimeScaleGoal) < float.Epsilon)
@@ -134,7 +138,7 @@ public class TimeScaleManager : MonoBehaviour
 	private float m_TimeScale = 1f;
 	private float m_TimeScaleGoal;
     private bool m_Paused = false;
-    private float m_CurrentLength = 0.0f;
+    private float m_CurrentLength = 1.0f;
 
     public int m_Difficulty = 1;
     public float[] m_Difficulties = new float[]{0.9f, 1.0f, 1.1f};
