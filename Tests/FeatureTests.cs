@@ -252,7 +252,7 @@ public class FeatureTests
 			Content.Add<FaceForward>(walker);
 			rotator = At("Rotator", new Vector3(-6, 1, -10));
 			Content.Add<Rotator>(rotator).m_Speed = 0.5f;
-			cloud = Content.Make("Cloud");
+			cloud = At("Cloud", new Vector3(0, 5, 0));
 			CloudMover clouds = Content.Add<CloudMover>(cloud);
 			clouds.m_Speed = new Vector3(1, 0, 0);
 			clouds.m_LoopAmount = 2;
@@ -272,7 +272,8 @@ public class FeatureTests
 		Assert.Equal(1, (high + low) / 2, 2);
 
 		// One second: the spinner moved 1 along z and turned 90 degrees about y; the walker faces
-		// where it goes; the rotator's angle is its speed times twice the time; the cloud wraps at 4.
+		// where it goes; the rotator's angle is its speed times twice the time; the cloud wraps at 4
+		// and keeps its height.
 		Vector3 p = spinner.transform.position;
 		Quaternion r = spinner.transform.rotation;
 		float x = cloud.transform.position.x;
@@ -282,6 +283,7 @@ public class FeatureTests
 		Near(Vector3.Normalize(new Vector3(1, 0, 1)), walker.transform.rotation * Vector3.fwd);
 		Near(new Vector3(Mathf.Sin(Time.time), 0, Mathf.Cos(Time.time)), rotator.transform.rotation * Vector3.fwd);
 		Assert.Equal((x + 1) % 4, cloud.transform.position.x, 2);
+		Assert.Equal(5, cloud.transform.position.y, 3);
 		Run.Seconds(3);
 		Assert.Equal((x + 4) % 4, cloud.transform.position.x, 2);
 		Assert.Empty(Host.errors);

@@ -570,7 +570,7 @@ public partial class BallController : MonoBehaviour
 		if(contactNormalDefined && isSticky && jumpTimer == 0)
 		{
 			// Clinging but past the contact grace time: the velocity off the surface plane is
-			// removed and above 4 the speed is cut to velocity/(mag*4), a length of 0.25.
+			// removed and the speed is capped at 4.
 			if(inAirTimer > groundContactBias)
 			{
 				rigidbody.velocity =
@@ -578,7 +578,7 @@ public partial class BallController : MonoBehaviour
 				
 				float mag = rigidbody.velocity.magnitude;
 				if(mag > 4)
-					rigidbody.velocity = rigidbody.velocity / (mag*4);
+					rigidbody.velocity = rigidbody.velocity / mag * 4;
 
 			} else
 			{
@@ -1070,7 +1070,7 @@ public partial class BallController : MonoBehaviour
 		} else
 		{
 			forces.y++;
-			if(forces.y > 1)
+			if(forces.y > 0)
 				forces.y = 0;
 		}
 
@@ -1136,8 +1136,7 @@ public partial class BallController : MonoBehaviour
 		baseBounce = primitiveCollider.bounce;
 		baseRadius = GetRadius();
 		baseConstantDrag = constantForce.constantDrag;
-		// Stores 2*pi*r*r, not 2*pi*r; surface spin depends on this value.
-		baseCircumference = (float)(2*Math.PI) * baseRadius * baseRadius;
+		baseCircumference = (float)(2*Math.PI) * baseRadius;
 		sqrBumpSpeed = bumpSpeed * bumpSpeed;
 		sqrCritterTumbleSpeed = critterTumbleSpeed * critterTumbleSpeed;
 		baseFriction = primitiveCollider.friction;

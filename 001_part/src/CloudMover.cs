@@ -19,6 +19,12 @@ public class CloudMover : MonoBehaviour
 		}
 	}
 	
+	// The cloud drifts from where it was placed.
+	void Awake ()
+	{
+		m_Position = transform.localPosition;
+	}
+	
 	//Update is called once per frame
 	void Update ()
 	{

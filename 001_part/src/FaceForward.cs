@@ -9,7 +9,7 @@ public class FaceForward : MonoBehaviour
 
 	private void Awake()
 	{
-		oldPos = base.transform.position;
+		oldPos = base.transform.localPosition;
 	}
 
 	public void Update()

@@ -33,10 +33,8 @@ public class KeyboardNavigation : MonoBehaviour{
 		
 		// Check for link changes using vertical axes
 		float v = Input.GetAxis("Vertical");
-		// With a -0.1 cutoff on both sides, any reading above -0.1, including zero, counts as
-		// down.
 		bool up2 = (v < -0.1f) ? true : false;
-		bool down2 = (v > -0.1f) ? true : false;
+		bool down2 = (v > 0.1f) ? true : false;
 		
 		// Button activation
 		bool enterDown = Input.GetKeyDown("enter") || Input.GetKeyDown("return");

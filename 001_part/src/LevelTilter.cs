@@ -6,7 +6,7 @@ public class LevelTilter : MonoBehaviour {
 	void Awake()
 	{
 		// Background pivot must be tagged GooBackground.
-		m_Background = GameObject.FindGameObjectWithTag("GooBackground").transform;
+		m_Background = GameObject.FindGameObjectWithTag("GooBackground")?.transform;
 		if (m_Background == null)
 		{
 			throw new System.Exception("Level tilter background pivot can't be found. Needs to be tagged GooBackground" );
